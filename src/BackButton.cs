@@ -167,7 +167,7 @@ public class BackButton : MonoBehaviour
 
     void OnGamQuitPopup(PopupManager.PopupBtnStates state)
     {
-        if (state == PopupManager.PopupBtnStates.Btn_One)
+        if (state == PopupManager.PopupBtnStates.YesPressed)
         {
             Application.Quit();
         }
@@ -182,7 +182,7 @@ public class BackButton : MonoBehaviour
         {
             GUIHandler.OnPauseMiniGame(false);
         }
-        if (state == PopupManager.PopupBtnStates.Btn_One &&
+        if (state == PopupManager.PopupBtnStates.YesPressed &&
         null != GUIHandler.OnQuitMiniGame)
         {
             GUIHandler.OnQuitMiniGame();

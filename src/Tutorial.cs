@@ -369,7 +369,7 @@ public class Tutorial : MonoBehaviour
     }
     void OnExitPopup(PopupManager.PopupBtnStates state)
     {
-        if(state == PopupManager.PopupBtnStates.YES)
+        if(state == PopupManager.PopupBtnStates.YesPressed)
         {
             CloseTutorialButton();
         }
