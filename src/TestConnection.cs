@@ -4,7 +4,7 @@ using UnityEngine;
 
 public class TestConnection 
 {
-    static string apilink = "https://google.co.in/";
+    static string apilink = System.Environment.GetEnvironmentVariable("CONNECTION_TEST_URL") ?? "https://google.co.in/";
     public delegate void OnTestConnection(bool isConnected);
     static OnTestConnection OnConnection;
    

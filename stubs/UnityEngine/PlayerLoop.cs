@@ -38,6 +38,11 @@ namespace UnityEngine
         /// </summary>
         public static void Reset()
         {
+            foreach (GameObject go in AllObjects().ToList())
+            {
+                go.destroyed = true;
+                go.components.ForEach(c => c.destroyed = true);
+            }
             roots.Clear();
             coroutines.Clear();
             invokes.Clear();

@@ -451,19 +451,19 @@ namespace UnityEngine
     }
 
     /// <summary>
-    /// Answers a status from a TCP connection to the address named by CONNECTION_TEST_ADDRESS (host:port); there is
-    /// no NAT test here.
+    /// Answers a status from a TCP connection to the address named by CONNECTION_TEST_URL (the game's connection check
+    /// uses the same setting); there is no NAT test here.
     /// </summary>
     public static class Network
     {
         public static ConnectionTesterStatus TestConnection()
         {
-            string[] address = (Environment.GetEnvironmentVariable("CONNECTION_TEST_ADDRESS") ?? "127.0.0.1:80").Split(':');
+            Uri address = new Uri(Environment.GetEnvironmentVariable("CONNECTION_TEST_URL") ?? "http://127.0.0.1/");
             try
             {
                 using (System.Net.Sockets.TcpClient client = new System.Net.Sockets.TcpClient())
                 {
-                    return client.ConnectAsync(address[0], int.Parse(address[1])).Wait(2000) ? ConnectionTesterStatus.PublicIPIsConnectable : ConnectionTesterStatus.Error;
+                    return client.ConnectAsync(address.Host, address.Port).Wait(2000) ? ConnectionTesterStatus.PublicIPIsConnectable : ConnectionTesterStatus.Error;
                 }
             }
             catch (Exception)
