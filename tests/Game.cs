@@ -77,6 +77,29 @@ public class Game
         }
     }
 
+    /// <summary>
+    /// Starts the game in this process (online), for the calls a test makes itself; what it prints goes to Output.
+    /// </summary>
+    public void Start(params string[] commands)
+    {
+        Environment.SetEnvironmentVariable("CONNECTION_TEST_URL", OnlineUrl);
+        Console.SetOut(Output);
+        UnityEngine.Application.persistentDataPath = DataPath;
+        UnityEngine.PlayerLoop.Reset();
+        GameHost.Start();
+        Command(commands);
+    }
+
+    public void Command(params string[] commands)
+    {
+        foreach (string command in commands)
+        {
+            GameHost.Command(command);
+        }
+    }
+
+    public readonly StringWriter Output = new StringWriter();
+
     public Dictionary<string, object> Prefs
     {
         get { return JsonConvert.DeserializeObject<Dictionary<string, object>>(File.ReadAllText(Path.Combine(DataPath, "prefs.json"))); }

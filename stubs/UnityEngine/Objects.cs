@@ -105,6 +105,8 @@ namespace UnityEngine
         internal List<Component> components = new List<Component>();
         [NonSerialized]
         internal bool dontDestroyOnLoad;
+        [NonSerialized]
+        internal bool asset;
         bool m_ActiveSelf = true;
         string m_Tag = "Untagged";
 
@@ -149,7 +151,7 @@ namespace UnityEngine
             get
             {
                 Transform parent = transform.parent;
-                return m_ActiveSelf && !destroyed && (parent == null || parent.gameObject.activeInHierarchy);
+                return m_ActiveSelf && !destroyed && !asset && (parent == null || parent.gameObject.activeInHierarchy);
             }
         }
 

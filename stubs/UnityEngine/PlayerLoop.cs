@@ -55,6 +55,16 @@ namespace UnityEngine
             SceneManager.activeScene = new Scene();
         }
 
+        /// <summary>
+        /// Makes an object a prefab: an asset outside the scene, never woken, that Instantiate copies.
+        /// </summary>
+        public static GameObject Prefab(GameObject go)
+        {
+            roots.Remove(go);
+            go.asset = true;
+            return go;
+        }
+
         public static IEnumerable<GameObject> AllObjects()
         {
             foreach (GameObject root in roots.ToArray())
@@ -113,9 +123,10 @@ namespace UnityEngine
                     ((MonoBehaviour)target).StartCoroutine((IEnumerator)result);
                 }
             }
-            catch (TargetInvocationException e)
+            catch (Exception e)
             {
-                Debug.LogError(e.InnerException.GetType().Name + ": " + e.InnerException.Message + "\n" + e.InnerException.StackTrace);
+                Exception error = e.InnerException ?? e;
+                Debug.LogError(error.GetType().Name + ": " + error.Message + "\n" + error.StackTrace);
             }
             return true;
         }
