@@ -421,7 +421,7 @@ namespace UnityEngine
 
         public override bool keepWaiting
         {
-            get { return !isDone; }
+            get { return !((IAsyncResult)request).AsyncWaitHandle.WaitOne(client.Timeout); }
         }
 
         public string error
