@@ -411,11 +411,11 @@ public class GameMissionManager
               }
             }
           }
-          // A count mismatch means the saved file belongs to a different set or is partial;
-          // InstantiateTrackersForActiveSet returns early when the list is non-empty, so in that
-          // case the loaded trackers are kept as they are rather than rebuilt.
+          // A count mismatch means the saved file belongs to a different set or is partial, so
+          // the trackers are rebuilt fresh from the config.
           if (activeMissionsTrackers.Count != activeMissionsData.Count)
           {
+            activeMissionsTrackers.Clear();
             InstantiateTrackersForActiveSet();
           }
         }
