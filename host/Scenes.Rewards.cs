@@ -4,29 +4,11 @@ using UnityEngine.UI;
 public static partial class Scenes
 {
     /// <summary>
-    /// Init's part for the daily reward, the store's IAP manager and the power-up data.
+    /// Init's part for the daily reward manager, the store's IAP manager and the power-up data.
     /// </summary>
     static void InitRewards(GameObject canvas)
     {
-        // The manager sits before its panel so that it reads the saved claim first.
         SceneBuilder.Object("DailyRewardManager", canvas).AddComponent<DailyRewardManager>();
-        GameObject panelGo = SceneBuilder.Object("DailyRewardPanel", canvas);
-        DailyRewardPanel panel = panelGo.AddComponent<DailyRewardPanel>();
-        SceneBuilder.Text("Title", panelGo, "DAILY REWARD");
-        panel.totalCarrotsLabel = SceneBuilder.Text("TotalCarrots", panelGo);
-        panel.uiGrid = SceneBuilder.Object("DayGrid", panelGo).AddComponent<GridLayoutGroup>();
-        SceneBuilder.Button("ClaimBtn", panelGo, panel.OnButtonClaim);
-        GameObject tile = SceneBuilder.Object("DayTile", panelGo, false);
-        DailyRewardObj day = panel.rewardItemTemplate = tile.AddComponent<DailyRewardObj>();
-        day.completedObj = SceneBuilder.Object("Claimed", tile);
-        day.completedDayLabel = SceneBuilder.Text("ClaimedDay", day.completedObj, "DAY {0}");
-        day.completedcarrotCountEffectLabel = SceneBuilder.Text("ClaimedCarrots", day.completedObj);
-        day.ActiveObj = SceneBuilder.Object("Today", tile);
-        day.activeDayLabel = SceneBuilder.Text("TodayDay", day.ActiveObj);
-        day.activeCarrotCountEffectLabel = SceneBuilder.Text("TodayCarrots", day.ActiveObj);
-        day.InActiveObj = SceneBuilder.Object("Later", tile);
-        day.inactiveDayLabel = SceneBuilder.Text("LaterDay", day.InActiveObj);
-        day.inactiveCarrotCountEffectLabel = SceneBuilder.Text("LaterCarrots", day.InActiveObj);
 
         IAPManager iap = SceneBuilder.Object("IAPManager").AddComponent<IAPManager>();
         iap.productConfig = new[] { StoreProduct("carrots100", "100 Carrots", 100), StoreProduct("carrots500", "500 Carrots", 500), StoreProduct("carrots1200", "1200 Carrots", 1200) };
@@ -54,10 +36,28 @@ public static partial class Scenes
     }
 
     /// <summary>
-    /// MainMenu's part for the store, the missions panel and GameMissionManager.
+    /// MainMenu's part for the daily reward calendar, the store, the missions panel and GameMissionManager.
     /// </summary>
     static void MainMenuRewards(GameObject canvas, MainMenuScript menu)
     {
+        GameObject panelGo = SceneBuilder.Object("DailyRewardPanel", canvas);
+        DailyRewardPanel panel = panelGo.AddComponent<DailyRewardPanel>();
+        SceneBuilder.Text("Title", panelGo, "DAILY REWARD");
+        panel.totalCarrotsLabel = SceneBuilder.Text("TotalCarrots", panelGo);
+        panel.uiGrid = SceneBuilder.Object("DayGrid", panelGo).AddComponent<GridLayoutGroup>();
+        SceneBuilder.Button("ClaimBtn", panelGo, panel.OnButtonClaim);
+        GameObject tile = SceneBuilder.Object("DayTile", panelGo, false);
+        DailyRewardObj day = panel.rewardItemTemplate = tile.AddComponent<DailyRewardObj>();
+        day.completedObj = SceneBuilder.Object("Claimed", tile);
+        day.completedDayLabel = SceneBuilder.Text("ClaimedDay", day.completedObj, "DAY {0}");
+        day.completedcarrotCountEffectLabel = SceneBuilder.Text("ClaimedCarrots", day.completedObj);
+        day.ActiveObj = SceneBuilder.Object("Today", tile);
+        day.activeDayLabel = SceneBuilder.Text("TodayDay", day.ActiveObj);
+        day.activeCarrotCountEffectLabel = SceneBuilder.Text("TodayCarrots", day.ActiveObj);
+        day.InActiveObj = SceneBuilder.Object("Later", tile);
+        day.inactiveDayLabel = SceneBuilder.Text("LaterDay", day.InActiveObj);
+        day.inactiveCarrotCountEffectLabel = SceneBuilder.Text("LaterCarrots", day.InActiveObj);
+
         // The missions panel: active until its Start keeps the set label's template and hides it.
         GameObject missionsGo = SceneBuilder.Object("MissionSystemPanel", canvas);
         MissionSystemPanel missions = missionsGo.AddComponent<MissionSystemPanel>();
@@ -128,10 +128,7 @@ public static partial class Scenes
         item.buyBtn = SceneBuilder.Button("BuyBtn", itemGo, item.OnBuy).gameObject;
         item.freeBtn = SceneBuilder.Button("FreeBtn", itemGo, item.OnFreeItem, false).gameObject;
 
-        if (menu != null)
-        {
-            menu.StoreBtn.GetComponent<Button>().onClick.AddListener(() => store.ShowPanel(true));
-            menu.MissionsBtn.GetComponent<Button>().onClick.AddListener(menu.ShowMissionUI);
-        }
+        menu.StoreBtn.GetComponent<Button>().onClick.AddListener(() => store.ShowPanel(true));
+        menu.MissionsBtn.GetComponent<Button>().onClick.AddListener(menu.ShowMissionUI);
     }
 }

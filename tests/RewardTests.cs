@@ -85,15 +85,15 @@ public class RewardTests
     public void DailyReward_SameDayMissedDayAndWrap()
     {
         Game same = new Game();
-        Prefs(same, "FIRST_LOGIN_DATE", DaysAgo(0), "LAST_CLAIM_DATE", DaysAgo(0), "CLAIM_INDEX", 0);
-        Assert.DoesNotContain("DAILY REWARD", same.Play("wait 3", "show"));
+        Prefs(same, "Key_Accepted", 1, "FIRST_LOGIN_DATE", DaysAgo(0), "LAST_CLAIM_DATE", DaysAgo(0), "CLAIM_INDEX", 0);
+        Assert.DoesNotContain("DAILY REWARD", same.Play(Menu, "show"));
 
         // Two days away starts the row over; so does the day after the seventh.
         foreach (object[] prefs in new[] { new object[] { 3, 2, 1 }, new object[] { 7, 1, 6 } })
         {
             Game g = new Game();
-            Prefs(g, "FIRST_LOGIN_DATE", DaysAgo((int)prefs[0]), "LAST_CLAIM_DATE", DaysAgo((int)prefs[1]), "CLAIM_INDEX", prefs[2]);
-            string shown = g.Play("wait 3", "show");
+            Prefs(g, "Key_Accepted", 1, "FIRST_LOGIN_DATE", DaysAgo((int)prefs[0]), "LAST_CLAIM_DATE", DaysAgo((int)prefs[1]), "CLAIM_INDEX", prefs[2]);
+            string shown = g.Play(Menu, "show");
             Assert.Contains("TodayDay: TODAY\nTodayCarrots: 50\nLaterDay: DAY 2", shown);
             Assert.DoesNotContain("ClaimedDay", shown);
         }
