@@ -79,7 +79,7 @@ public static partial class Scenes
         {
             screen.AddComponent<Image>().sprite = new Sprite { name = screen.name };
         }
-        splash.m_RG_MoreGames = PlayerLoop.Prefab(SceneBuilder.Object("RG_MoreGames"));
+        splash.m_RG_MoreGames = SceneBuilder.Prefab("RG_MoreGames");
     }
 
     static void Permission()
