@@ -62,7 +62,7 @@ public class RewardTests
     }
 
     [Fact]
-    public void DailyReward_ClaimThenNextDay()
+    public void DailyRewardClaimThenNextDay()
     {
         Game g = new Game();
         string first = g.Play("wait 15", "click OkButton", "wait 3", "show", "click ClaimBtn", "show");
@@ -82,7 +82,7 @@ public class RewardTests
     }
 
     [Fact]
-    public void DailyReward_SameDayMissedDayAndWrap()
+    public void DailyRewardSameDayMissedDayAndWrap()
     {
         Game same = new Game();
         Prefs(same, "Key_Accepted", 1, "FIRST_LOGIN_DATE", DaysAgo(0), "LAST_CLAIM_DATE", DaysAgo(0), "CLAIM_INDEX", 0);
@@ -100,7 +100,7 @@ public class RewardTests
     }
 
     [Fact]
-    public void Missions_ProgressFromPlayPaysSetOnNextMenu()
+    public void MissionsProgressFromPlayPaysSetOnNextMenu()
     {
         Game g = Player();
         List<string> run = new List<string> { Menu, "click PlayBtn" };
@@ -122,7 +122,7 @@ public class RewardTests
     }
 
     [Fact]
-    public void MissionScreens_SetsBannerAndRewardOnMenu()
+    public void MissionScreensSetsBannerAndRewardOnMenu()
     {
         Game g = Player();
         g.Start(Menu, "click MissionsBtn");
@@ -147,7 +147,7 @@ public class RewardTests
     }
 
     [Fact]
-    public void Missions_TrackerRules()
+    public void MissionsTrackerRules()
     {
         GameMissionManager.IsTutorialCompleted = false;
         CollectCarrotsTracker carrots = new CollectCarrotsTracker(new CollectCarrots { missionType = eMissionType.eMission_CollectCarrots, carrotCount = 3 });
@@ -196,7 +196,7 @@ public class RewardTests
     }
 
     [Fact]
-    public void Missions_ManagerLoadsSavesAndRollsOver()
+    public void MissionsManagerLoadsSavesAndRollsOver()
     {
         Game g = new Game();
         g.Start();
@@ -272,7 +272,7 @@ public class RewardTests
     }
 
     [Fact]
-    public void Store_ListsBuysUnpaidFreePackAndArrows()
+    public void StoreListsBuysUnpaidFreePackAndArrows()
     {
         Game g = Player();
         int carrots = g.Pref("Carrots");
@@ -291,7 +291,7 @@ public class RewardTests
     }
 
     [Fact]
-    public void Store_OfflineAndUninitialised()
+    public void StoreOfflineAndUninitialised()
     {
         Game g = Player();
         g.Online = false;
@@ -310,7 +310,7 @@ public class RewardTests
     }
 
     [Fact]
-    public void Store_PaidPurchaseAddsPack()
+    public void StorePaidPurchaseAddsPack()
     {
         Game g = Player();
         int carrots = g.Pref("Carrots");
@@ -327,7 +327,7 @@ public class RewardTests
     }
 
     [Fact]
-    public void FreeCarrots_CapRefillAndOffline()
+    public void FreeCarrotsCapRefillAndOffline()
     {
         Game g = Player();
         int carrots = g.Pref("Carrots");

@@ -414,11 +414,6 @@ namespace UnityEngine
             request = client.GetAsync(url);
         }
 
-        public bool isDone
-        {
-            get { return request.IsCompleted; }
-        }
-
         public override bool keepWaiting
         {
             get { return !((IAsyncResult)request).AsyncWaitHandle.WaitOne(client.Timeout); }
