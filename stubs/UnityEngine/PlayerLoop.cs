@@ -207,7 +207,7 @@ namespace UnityEngine
         /// <summary>
         /// Sends a message to every active behaviour, as Unity does with OnApplicationPause and OnApplicationQuit.
         /// </summary>
-        public static void Broadcast(string methodName, object arg = null)
+        static void Broadcast(string methodName, object arg = null)
         {
             foreach (MonoBehaviour behaviour in Behaviours())
             {
