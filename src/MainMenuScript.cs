@@ -298,6 +298,7 @@ public class MainMenuScript : MonoBehaviour
 							// nothing but still shows the popup.
 							int qty = AdMonetizationVariables.ParseStrToInt(PluginsManager.GetVariableValue("Free_Carrots"), 0);
 							PlayerPrefs.SetInt("Carrots", PlayerPrefs.GetInt("Carrots") + qty);
+							SetValues();
 							PopupManager.Instance.ShowPopupOkBasic(qty + " Carrots Added", string.Empty, null);
 
 						}

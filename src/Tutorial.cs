@@ -234,6 +234,7 @@ public class Tutorial : MonoBehaviour
             JumpTutorial.SetActive(false);
             currentindex++;
             Time.timeScale = 1;
+            TutPaused = false;
             jumpno = 2;
         }else if (jumpno == 3)
         {

@@ -79,7 +79,7 @@ public class CallTests
         RGAdmobManager.Instance.ShowAdMobBanner("Banner_Missions", GoogleMobileAds.Api.AdPosition.Bottom);
         RGAdmobManager.Instance.DestroyBannerAd();
         string output = g.Output.ToString();
-        Assert.Contains("MobileAds: initialised with", output);
+        Assert.Contains("MobileAds: initialised with YOUR_ADMOB_APP_ID", output);
         Assert.Contains("MobileAds: banner YOUR_BANNER_MISSIONS_UNIT_ID (adaptive full width) loaded at Bottom", output);
         Assert.Contains("HandleAdLoaded event received", output);
         Assert.Contains("MobileAds: banner YOUR_BANNER_MISSIONS_UNIT_ID destroyed", output);

@@ -188,7 +188,9 @@ public class LevelTests
         game.Command("click CarrotOk", "hit TutorialTrigger");
         Assert.NotNull(GameObject.Find("JumpTutorial"));
         Assert.True(jump.AbilityPermitted);
-        game.Command("click Jump", "hit JumpToggle");
+        game.Command("click Jump", "click PauseButton", "click Resume", "wait 4");
+        Assert.Equal(1f, Time.timeScale);
+        game.Command("hit JumpToggle");
         Assert.False(jump.AbilityPermitted);
         Assert.NotNull(GameObject.Find("JumpToggle"));
         game.Command("hit JumpToggle", "hit TutorialTrigger", "click Skip", "click NoButton");

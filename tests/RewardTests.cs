@@ -339,6 +339,7 @@ public class RewardTests
         string shown = g.Play(ads.Concat(new[] { "show" }).ToArray());
         Assert.Contains("Title: 50 Carrots Added", shown);
         Assert.DoesNotContain("[FreeCarrotsBtn]", shown.Substring(shown.LastIndexOf("== ")));
+        Assert.Contains("\nCarrots: " + (carrots + 150) + "\n", shown.Substring(shown.LastIndexOf("== ")));
         Assert.Equal(carrots + 150, g.Pref("Carrots"));
         Assert.Equal(0, g.Pref("FREE_CARROTS_HOME_COUNT"));
 
