@@ -1,11 +1,12 @@
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// Registers the scene builders, loads Init and runs the commands: wait S, click NAME, key escape, tap,
+/// Registers the scene builders, loads Init and runs the commands: wait S, click NAME [N], key escape, tap,
 /// swipe up|down, hit NAME, age N, pause, resume, show, quit.
 /// </summary>
 public static class GameHost
@@ -110,15 +111,36 @@ public static class GameHost
         return go.name == name || path.EndsWith("/" + name);
     }
 
-    static void Click(string name)
+    /// <summary>
+    /// Taps the Nth (from 1) active button or toggle of that name, in the order show prints them, unless an active
+    /// full-screen panel drawn over it takes the tap.
+    /// </summary>
+    static void Click(string argument)
     {
+        string name = argument;
+        int number;
+        int space = argument.LastIndexOf(' ');
+        if (space > 0 && int.TryParse(argument.Substring(space + 1), out number))
+        {
+            name = argument.Substring(0, space);
+        }
+        else
+        {
+            number = 1;
+        }
         Selectable target = PlayerLoop.AllObjects()
             .Where(go => go.activeInHierarchy && Named(go, name))
             .Select(go => go.GetComponent<Selectable>())
-            .FirstOrDefault(s => s is Button || s is Toggle);
+            .Where(s => s is Button || s is Toggle)
+            .ElementAtOrDefault(number - 1);
+        GameObject cover = target == null ? null : Cover(target.gameObject);
         if (target == null)
         {
-            Console.WriteLine("No active button " + name);
+            Console.WriteLine("No active button " + argument);
+        }
+        else if (cover != null)
+        {
+            Console.WriteLine(argument + " is covered by " + cover.name);
         }
         else if (target.interactable && target.enabled)
         {
@@ -131,6 +153,22 @@ public static class GameHost
                 ((Toggle)target).isOn = !((Toggle)target).isOn;
             }
         }
+    }
+
+    /// <summary>
+    /// The topmost active full-screen panel drawn after the object: later in the hierarchy, or on a canvas drawn
+    /// above. A panel is drawn before its children, so the panel the object is on never covers it.
+    /// </summary>
+    static GameObject Cover(GameObject target)
+    {
+        List<GameObject> drawn = PlayerLoop.AllObjects().OrderBy(go => SortingOrder(go)).ToList();
+        return drawn.Skip(drawn.IndexOf(target) + 1).LastOrDefault(go => go.activeInHierarchy && go.GetComponent<Backdrop>() != null);
+    }
+
+    static int SortingOrder(GameObject go)
+    {
+        Canvas canvas = go.transform.root.GetComponent<Canvas>();
+        return canvas == null ? 0 : canvas.sortingOrder;
     }
 
     /// <summary>

@@ -15,8 +15,9 @@ public static partial class Scenes
     }
 
     /// <summary>
-    /// The level both scenes share: Tik, Tak, the camera, the Corgi managers, ScriptCollection, the spawners with
-    /// their prefabs, the HUD with the power-up buttons, and the pause screen; the tutorial adds its steps.
+    /// The level the scenes share: Tik, Tak, the camera, the Corgi managers, ScriptCollection, the spawners with
+    /// their prefabs, the level restarter, the HUD with the power-up buttons, and the pause screen; the tutorial adds
+    /// its steps.
     /// </summary>
     static void Level(bool tutorial)
     {
@@ -93,6 +94,9 @@ public static partial class Scenes
         AddSpawner<EnemySpawner>("EnemySpawner", level).Set("Enemy", obstacles);
         AddSpawner<ObstacleSpawner>("ObstacleSpawner", level).Set("Obstacle", obstacles);
         PowerupSpawner powerupSpawner = AddSpawner<PowerupSpawner>("PowerupSpawner", level).Set("Powerup", pickups);
+        GameObject restarter = SceneBuilder.Object("LevelRestarter");
+        restarter.AddComponent<LevelRestarter>();
+        restarter.AddComponent<CircleCollider2D>();
 
         // The power-up buttons (Fly, Dash, Throw), each with its meter as first child; Fly holds the height buttons.
         GameObject scripts = SceneBuilder.Object("ScriptCollection");
@@ -148,6 +152,7 @@ public static partial class Scenes
         pause.onClick.AddListener(() => pauseButton.PauseButtonAction(true));
         GameObject pauseScreen = SceneBuilder.Object("PauseScreen", canvas, false);
         PauseMenuUI pauseMenu = pauseScreen.AddComponent<PauseMenuUI>();
+        pauseScreen.AddComponent<Backdrop>();
         SceneBuilder.Button("Resume", pauseScreen, () => pauseButton.PauseButtonAction(false));
         pauseMenu.settingsToggleBtn = SceneBuilder.Button("SettingsTab", pauseScreen, pauseMenu.OnSettingsToggled);
         pauseMenu.missionsToggleBtn = SceneBuilder.Button("MissionsTab", pauseScreen, pauseMenu.OnMissionsToggled);
@@ -184,14 +189,13 @@ public static partial class Scenes
     }
 
     /// <summary>
-    /// The tutorial's step panels, each closed by its button, the Skip button, and the triggers along the run with
-    /// the carrot, obstacle and power-ups the steps teach.
+    /// The tutorial's full-screen step panels, each closed by its button, the Skip button over them, and the
+    /// triggers along the run with the carrot, obstacle and power-ups the steps teach.
     /// </summary>
     static GameObject TutorialSteps(Tutorial tutorial, GameObject canvas, GameObject pauseButton)
     {
         GameObject steps = SceneBuilder.Object("TutorialSteps", canvas);
         tutorial.PauseButton = pauseButton;
-        tutorial.SkipButton = SceneBuilder.Button("Skip", steps, tutorial.OnSkipTutorial, false).gameObject;
         tutorial.GameIntro = Step(steps, "GameIntro", "Help Tik run away from Tak!", "Start", tutorial.CloseGameIntroTut);
         tutorial.Carrottutorial = Step(steps, "CarrotTutorial", "Collect carrots", "CarrotOk", tutorial.CloseCarrot);
         tutorial.JumpTutorial = Step(steps, "JumpTutorial", "Tap to jump", "Jump", tutorial.CloseJump);
@@ -204,6 +208,7 @@ public static partial class Scenes
         tutorial.SwipeflyPowerTutorial = Step(steps, "SwipeTutorial", "Swipe up or down to fly higher or lower", "SwipeOk", tutorial.CloseSwipeFlyPowerupButton);
         tutorial.ThrowCarrotTutorial = Step(steps, "ThrowTutorial", "Throw a carrot at Tak", "ThrowOk", tutorial.ClosethrowCarrotPowerupButton);
         tutorial.endOfTutorial = Step(steps, "EndOfTutorial", "Well done! Now the real run begins", "Finish", tutorial.CloseTutorialButton);
+        tutorial.SkipButton = SceneBuilder.Button("Skip", steps, tutorial.OnSkipTutorial, false).gameObject;
 
         GameObject track = SceneBuilder.Object("TutorialTrack");
         for (int i = 0; i < 10; i++)
@@ -224,6 +229,7 @@ public static partial class Scenes
     static GameObject Step(GameObject steps, string name, string text, string button, UnityEngine.Events.UnityAction close)
     {
         GameObject panel = SceneBuilder.Object(name, steps, false);
+        panel.AddComponent<Backdrop>();
         SceneBuilder.Text(name + "Text", panel, text);
         SceneBuilder.Button(button, panel, close);
         return panel;

@@ -28,6 +28,7 @@ public static partial class Scenes
         GameObject canvas = SceneBuilder.Object("Canvas");
         PopupManager popups = canvas.AddComponent<PopupManager>();
         popups.popupCanvasRef = canvas.AddComponent<Canvas>();
+        popups.popupCanvasRef.sortingOrder = 1;
         InitRewards(canvas);
         popups.yesNoPopRef = YesNoPopup("PopupYesNo", canvas);
         popups.yesNoPopAlternatRef = YesNoPopup("PopupYesNoAlternate", canvas);
@@ -41,6 +42,7 @@ public static partial class Scenes
     {
         GameObject go = SceneBuilder.Object(name, canvas, false);
         PopupYesNo popup = go.AddComponent<PopupYesNo>();
+        go.AddComponent<Backdrop>();
         popup.textDescription = SceneBuilder.Text("Description", go);
         SceneBuilder.Button("YesButton", go, popup.OnYesPressed);
         SceneBuilder.Button("NoButton", go, popup.OnNoPressed);
@@ -51,6 +53,7 @@ public static partial class Scenes
     {
         GameObject go = SceneBuilder.Object(name, canvas, false);
         PopupOk popup = go.AddComponent<PopupOk>();
+        go.AddComponent<Backdrop>();
         popup.textTitle = SceneBuilder.Text("Title", go);
         if (buttons)
         {
@@ -86,6 +89,7 @@ public static partial class Scenes
     {
         GameObject canvas = SceneBuilder.Object("Canvas");
         Permissionmanager permission = canvas.AddComponent<Permissionmanager>();
+        canvas.AddComponent<Backdrop>();
         SceneBuilder.Text("Message", canvas, "We use your data to give you the best experience. By tapping OK you accept our Privacy Policy, Terms & Conditions and EULA.");
         permission.okButton = SceneBuilder.Button("OkButton", canvas, permission.OnOk);
     }
@@ -166,31 +170,33 @@ public static partial class Scenes
         menu.miniCanvas = Panel("Minigame", canvas, "Tic-Tac-Toe", null);
         menu.miniCanvas.transform.GetChild(1).GetComponent<Button>().onClick.AddListener(() => menu.miniCanvas.SetActive(false));
 
-        // The licence gate over the menu, with the age gate's screen.
+        MainMenuRewards(canvas, menu);
+
+        // The licence gate with the age gate's screen, drawn over everything else on the menu.
         GameObject gate = SceneBuilder.Object("LicenseAgreement", canvas);
         LicenseAgreement license = gate.AddComponent<LicenseAgreement>();
+        gate.AddComponent<Backdrop>();
         firstTime.EulaWindow = gate;
         SceneBuilder.Text("LicenseText", gate, "Please read and accept the Terms & Conditions, Privacy Policy and EULA to play.");
-        license.PpDescribe = Document("License Privacy", gate, "Privacy Policy", license.TogglePpWindow, null, true);
-        license.TermsConditions = Document("License Terms", gate, "Terms & Conditions", license.ToggleTCWindow, null, true);
-        license.Eula = Document("License Eula", gate, "EULA", license.ToggleEulaWindow, null, true);
-        license.DisclaimerDescribe = Document("License Disclaimer", gate, "Disclaimer", license.ToggleDisclaimerWindow, null, true);
         GameObject tickBox = SceneBuilder.Button("TickBox", gate, license.OnCheckBoxTapped).gameObject;
         license.TickMark = SceneBuilder.Object("TickMark", tickBox, false);
         license.TickMark.AddComponent<Image>();
         license.AcceptBtn = SceneBuilder.Button("AcceptBtn", gate, license.OnEulaAccept);
         license.AcceptBtn.interactable = false;
-        license.AgetGate = SceneBuilder.Object("AgeGate", canvas);
-
-        MainMenuRewards(canvas, menu);
+        license.PpDescribe = Document("License Privacy", gate, "Privacy Policy", license.TogglePpWindow, null, true);
+        license.TermsConditions = Document("License Terms", gate, "Terms & Conditions", license.ToggleTCWindow, null, true);
+        license.Eula = Document("License Eula", gate, "EULA", license.ToggleEulaWindow, null, true);
+        license.DisclaimerDescribe = Document("License Disclaimer", gate, "Disclaimer", license.ToggleDisclaimerWindow, null, true);
+        license.AgetGate = SceneBuilder.Object("AgeGate", gate);
     }
 
     /// <summary>
-    /// A panel, hidden at first, with its title and a CloseBtn calling close.
+    /// A full-screen panel, hidden at first, with its title and a CloseBtn calling close.
     /// </summary>
     static GameObject Panel(string name, GameObject parent, string title, UnityAction close)
     {
         GameObject panel = SceneBuilder.Object(name, parent, false);
+        panel.AddComponent<Backdrop>();
         SceneBuilder.Text("Title", panel, title);
         SceneBuilder.Button("CloseBtn", panel, close);
         return panel;

@@ -42,6 +42,7 @@ public static partial class Scenes
     {
         GameObject panelGo = SceneBuilder.Object("DailyRewardPanel", canvas);
         DailyRewardPanel panel = panelGo.AddComponent<DailyRewardPanel>();
+        panelGo.AddComponent<Backdrop>();
         SceneBuilder.Text("Title", panelGo, "DAILY REWARD");
         panel.totalCarrotsLabel = SceneBuilder.Text("TotalCarrots", panelGo);
         panel.uiGrid = SceneBuilder.Object("DayGrid", panelGo).AddComponent<GridLayoutGroup>();
@@ -61,6 +62,7 @@ public static partial class Scenes
         // The missions panel: active until its Start keeps the set label's template and hides it.
         GameObject missionsGo = SceneBuilder.Object("MissionSystemPanel", canvas);
         MissionSystemPanel missions = missionsGo.AddComponent<MissionSystemPanel>();
+        missionsGo.AddComponent<Backdrop>();
         SceneBuilder.Text("Title", missionsGo, "MISSIONS");
         missions.totalCarrotsLabel = SceneBuilder.Text("TotalCarrots", missionsGo);
         missions.missionSetGrid = SceneBuilder.Object("SetGrid", missionsGo).AddComponent<GridLayoutGroup>();
@@ -83,6 +85,7 @@ public static partial class Scenes
         set.toggleOn = new Sprite { name = "toggleOn" };
         set.completed = new Sprite { name = "completed" };
         set.toggleBtn = SceneBuilder.Toggle("SetToggle", setGo, false, set.OnSetButton);
+        set.toggleBtn.group = missions.missionSetGrid.gameObject.AddComponent<ToggleGroup>();
         set.toggleBtnTarget = set.toggleBtn.gameObject.AddComponent<Image>();
         set.toggleBtn.targetGraphic = set.toggleBtnTarget;
         set.missionSet = SceneBuilder.Text("SetName", setGo, "SET {0}");
@@ -105,6 +108,7 @@ public static partial class Scenes
         // The store, closed until its button opens it.
         GameObject storeGo = SceneBuilder.Object("StorePanel", canvas, false);
         StorePanel store = storeGo.AddComponent<StorePanel>();
+        storeGo.AddComponent<Backdrop>();
         SceneBuilder.Text("Title", storeGo, "STORE");
         store.carrotCount = SceneBuilder.Text("StoreCarrots", storeGo);
         store.carrotImg = new Sprite { name = "carrot" };

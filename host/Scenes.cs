@@ -1,7 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// A builder for each scene the game loads: Init (first), Splash, Permission, MainMenu, Tutorial and Mesa4.
+/// A builder for each scene the game loads: Init (first), Splash, Permission, MainMenu, Tutorial, and Mesa4 and
+/// Mesa3, the same level.
 /// </summary>
 public static partial class Scenes
 {
@@ -13,5 +14,6 @@ public static partial class Scenes
         PlayerLoop.sceneBuilders["MainMenu"] = MainMenu;
         PlayerLoop.sceneBuilders["Tutorial"] = Tutorial;
         PlayerLoop.sceneBuilders["Mesa4"] = Mesa4;
+        PlayerLoop.sceneBuilders["Mesa3"] = Mesa4;
     }
 }

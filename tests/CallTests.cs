@@ -193,21 +193,20 @@ public class CallTests
         Game g = new Game();
         g.Start();
         StartScreen start = new GameObject("StartScreen").AddComponent<StartScreen>();
-        start.NextLevel = "Tutorial";
+        start.NextLevel = "Mesa4";
         g.Command("wait 0.1");
         start.ButtonPressed();
         g.Command("wait 1.1");
-        Assert.Equal("Tutorial", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+        Assert.Equal("Mesa4", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+        g.Command("hit LevelRestarter", "wait 0.1");
+        Assert.Equal("Mesa3", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+        Assert.NotNull(GameObject.Find("tik"));
 
         FinishLevel finish = new GameObject("FinishLevel").AddComponent<FinishLevel>();
         finish.LevelName = "MainMenu";
         finish.SendMessage("OnTriggerEnter2D", Player());
         g.Command("wait 0.1");
         Assert.Equal("MainMenu", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
-
-        new GameObject("LevelRestarter").AddComponent<LevelRestarter>().SendMessage("OnTriggerEnter2D", Player());
-        g.Command("wait 0.1");
-        Assert.Contains("Scene 'Mesa3' couldn't be loaded", g.Output.ToString());
     }
 
     [Fact]
@@ -245,7 +244,7 @@ public class CallTests
     {
         Game g = new Game();
         g.Start(ToMenu);
-        g.Command("click PlayBtn", "wait 2", "click Start", "hit TutorialTrigger", "click Skip", "click YesButton", "wait 1", "quit");
+        g.Command("age 20", "click TickBox", "click AcceptBtn", "click ClaimBtn", "click PlayBtn", "wait 2", "click Start", "hit TutorialTrigger", "click Skip", "click YesButton", "wait 1", "quit");
         // Later launches whose saved set (the tracker file Load reads) holds the missions no play here feeds.
         GameMissionManager missions = Launch(g,
             "{\"missionType\":4,\"mData\":{\"missionType\":4,\"maintainDistance\":100}}",

@@ -43,9 +43,10 @@ public class MenuTests
     public void ConsentAndLicenceGatesPassOnceAccepted()
     {
         Game g = new Game();
-        string first = g.Play("wait 15", "click OkButton", "wait 2", "click AcceptBtn", "click LicenseEulaBtn", "show",
+        string first = g.Play("wait 15", "click OkButton", "wait 2", "click PlayBtn", "click ClaimBtn", "click AcceptBtn", "click LicenseEulaBtn", "show",
             "click LicenseEula/CloseBtn", "click TickBox", "click TickBox", "click AcceptBtn", "show", "click TickBox", "click AcceptBtn", "show");
         string[] shows = first.Split("== MainMenu");
+        Assert.Contains("PlayBtn is covered by LicenseAgreement\nClaimBtn is covered by LicenseAgreement", shows[0]);
         Assert.Contains("Title: EULA", shows[1]);
         Assert.Contains("[AcceptBtn] (not interactable)", shows[2]);
         Assert.DoesNotContain("LicenseText", shows[3]);
@@ -62,7 +63,7 @@ public class MenuTests
     public void MainMenuShowsValuesOpensPanelsAndPlays()
     {
         Game g = new Game();
-        string first = g.Play("wait 15", "show", "click OkButton", "wait 2", "show", "quit");
+        string first = g.Play("wait 15", "show", "click OkButton", "wait 2", "show", "age 20", "click TickBox", "click AcceptBtn", "click ClaimBtn");
         Assert.Contains("== Permission", first);
         foreach (string line in new[] { "Carrots: 0", "BestDistance: 0m", "Version: v1.0", "[PlayBtn]", "LicenseText" })
         {

@@ -21,7 +21,7 @@ public class RewardTests
     static Game Player()
     {
         Game g = new Game();
-        g.Play("wait 15", "click OkButton", "wait 2", "click ClaimBtn", "age 20", "click TickBox", "click AcceptBtn", "wait 2",
+        g.Play("wait 15", "click OkButton", "wait 2", "age 20", "click TickBox", "click AcceptBtn", "click ClaimBtn", "wait 2",
             "click PlayBtn", "wait 2", "click Start", "hit TutorialTrigger", "click Skip", "click YesButton", "wait 1");
         Assert.Equal(1, g.Pref("Tutorial"));
         return g;
@@ -65,7 +65,7 @@ public class RewardTests
     public void DailyRewardClaimThenNextDay()
     {
         Game g = new Game();
-        string first = g.Play("wait 15", "click OkButton", "wait 3", "show", "click ClaimBtn", "show");
+        string first = g.Play("wait 15", "click OkButton", "wait 3", "show", "age 20", "click TickBox", "click AcceptBtn", "click ClaimBtn", "show");
         Assert.Contains("TodayDay: TODAY\nTodayCarrots: 50\nLaterDay: DAY 2\nLaterCarrots: 100", first);
         Assert.Contains("LaterDay: DAY 7\nLaterCarrots: 500\n[ClaimBtn]", first);
         Assert.Contains("DAILY REWARD READY!!!", first);
@@ -85,14 +85,16 @@ public class RewardTests
     public void DailyRewardSameDayMissedDayAndWrap()
     {
         Game same = new Game();
-        Prefs(same, "Key_Accepted", 1, "FIRST_LOGIN_DATE", DaysAgo(0), "LAST_CLAIM_DATE", DaysAgo(0), "CLAIM_INDEX", 0);
+        same.Play("wait 15", "click OkButton");
+        Prefs(same, "FIRST_LOGIN_DATE", DaysAgo(0), "LAST_CLAIM_DATE", DaysAgo(0), "CLAIM_INDEX", 0);
         Assert.DoesNotContain("DAILY REWARD", same.Play(Menu, "show"));
 
         // Two days away starts the row over; so does the day after the seventh.
         foreach (object[] prefs in new[] { new object[] { 3, 2, 1 }, new object[] { 7, 1, 6 } })
         {
             Game g = new Game();
-            Prefs(g, "Key_Accepted", 1, "FIRST_LOGIN_DATE", DaysAgo((int)prefs[0]), "LAST_CLAIM_DATE", DaysAgo((int)prefs[1]), "CLAIM_INDEX", prefs[2]);
+            g.Play("wait 15", "click OkButton");
+            Prefs(g, "FIRST_LOGIN_DATE", DaysAgo((int)prefs[0]), "LAST_CLAIM_DATE", DaysAgo((int)prefs[1]), "CLAIM_INDEX", prefs[2]);
             string shown = g.Play(Menu, "show");
             Assert.Contains("TodayDay: TODAY\nTodayCarrots: 50\nLaterDay: DAY 2", shown);
             Assert.DoesNotContain("ClaimedDay", shown);
@@ -144,6 +146,14 @@ public class RewardTests
         Assert.Contains("[SetToggle] off\nSetName: SET 1\n[SetToggle] on\nSetName: SET 2", end);
         Assert.Contains("Description: Collect ANY power-up 2 times<color=#FFED00FF> 2 Left</color>", end);
         Assert.Contains("\nCarrots: " + (carrots + 50), end);
+
+        // The set toggles keep one on: tapping the one that is on leaves it on.
+        string first = Show(g, "click SetToggle");
+        Assert.Contains("[SetToggle] on\nSetName: SET 1\n[SetToggle] off\nSetName: SET 2", first);
+        Assert.Contains("Description: Collect 10 carrots", first);
+        string second = Show(g, "click SetToggle 2", "click SetToggle 2");
+        Assert.Contains("[SetToggle] off\nSetName: SET 1\n[SetToggle] on\nSetName: SET 2", second);
+        Assert.Contains("Description: Collect ANY power-up", second);
     }
 
     [Fact]
@@ -277,10 +287,16 @@ public class RewardTests
         Game g = Player();
         int carrots = g.Pref("Carrots");
         string shown = g.Play(Menu, "click StoreBtn", "wait 2", "show", "click BuyBtn", "wait 1", "show", "click OkButton",
+            "click BuyBtn 2", "wait 1", "click OkButton", "click BuyBtn 3", "wait 1", "click OkButton",
             "click FreeBtn", "wait 1", "show", "click OkButton", "click FreeBtn", "wait 1", "click OkButton", "click FreeBtn", "wait 1",
             "click OkButton", "click DownArrow", "show", "click CloseBtn", "click StoreBtn", "wait 2", "show");
-        Assert.Contains("ItemTitle: Get Free Carrots\nItemDesc: Free 50 Carrots\nItemPrice: Free\n[FreeBtn]\nItemTitle: carrots100", shown);
-        Assert.Contains("UnityPurchasing: purchase of carrots100 not paid", shown);
+        Assert.Contains("ItemTitle: Get Free Carrots\nItemDesc: Free 50 Carrots\nItemPrice: Free\n[FreeBtn]\nItemTitle: 100 Carrots \n"
+            + "ItemDesc: A pack of 100 carrots\nItemPrice: $0.99", shown);
+        Assert.Contains("ItemTitle: 1200 Carrots \nItemDesc: A pack of 1200 carrots\nItemPrice: $7.99", shown);
+        foreach (string pack in new[] { "carrots100", "carrots500", "carrots1200" })
+        {
+            Assert.Contains("UnityPurchasing: purchase of " + pack + " not paid", shown);
+        }
         Assert.Contains("Title: Purchase Failed", shown);
         Assert.Contains("Title: 50 Carrots Added", shown);
         Assert.Contains("StoreCarrots: " + (carrots + 50), shown);

@@ -150,6 +150,8 @@ namespace UnityEngine
 
     public class Canvas : Behaviour
     {
+        // A canvas with a higher order is drawn over one with a lower order.
+        public int sortingOrder;
     }
 
     public class Sprite : Object

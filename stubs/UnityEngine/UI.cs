@@ -1,6 +1,9 @@
 // Stand-in for Unity's uGUI (UnityEngine.UI): the graphics, controls and the grid layout keep the state the
-// game and the host set and read (colour, text, sprite, fill, interactable, isOn, value, cell size). Nothing is
-// drawn or laid out; the host taps a Button by invoking onClick and a Toggle by flipping isOn.
+// game and the host set and read (colour, text, sprite, fill, interactable, isOn, value, cell size); the toggles of
+// a ToggleGroup keep one on. Nothing is drawn or laid out; the host taps a Button by invoking onClick and a Toggle
+// by flipping isOn.
+using System.Collections.Generic;
+using System.Linq;
 using UnityEngine.Events;
 
 namespace UnityEngine.UI
@@ -74,23 +77,35 @@ namespace UnityEngine.UI
         }
 
         public ToggleEvent onValueChanged = new ToggleEvent();
+        public ToggleGroup group;
 
         private bool m_IsOn;
 
-        // Setting a different value raises onValueChanged, as in Unity.
+        // Setting a different value raises onValueChanged, as in Unity. In a group, turning one on turns the others
+        // off first, and the one that is on stays on while no other is.
         public bool isOn
         {
             get { return m_IsOn; }
             set
             {
-                if (m_IsOn == value)
+                List<Toggle> others = group == null ? new List<Toggle>() : PlayerLoop.AllObjects().Select(go => go.GetComponent<Toggle>())
+                    .Where(t => t != null && t != this && t.group == group).ToList();
+                if (m_IsOn == value || (!value && group != null && !others.Any(t => t.m_IsOn)))
                 {
                     return;
                 }
                 m_IsOn = value;
+                if (value)
+                {
+                    others.ForEach(t => t.isOn = false);
+                }
                 onValueChanged.Invoke(value);
             }
         }
+    }
+
+    public class ToggleGroup : MonoBehaviour
+    {
     }
 
     public class Slider : Selectable

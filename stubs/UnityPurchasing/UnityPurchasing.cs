@@ -1,8 +1,9 @@
-// Stand-in for Unity IAP (UnityEngine.Purchasing): the store initialises with the configured products and answers
-// every purchase unpaid (OnPurchaseFailed). Nothing here calls ProcessPurchase; only a test can, with a Product
+// Stand-in for Unity IAP (UnityEngine.Purchasing): the store initialises with the configured products, listed as
+// StoreListing.txt beside the built assembly gives them, and answers every purchase unpaid (OnPurchaseFailed). Nothing here calls ProcessPurchase; only a test can, with a Product
 // and PurchaseEventArgs it builds itself.
 using System;
 using System.Collections.Generic;
+using System.IO;
 
 namespace UnityEngine.Purchasing
 {
@@ -60,13 +61,16 @@ namespace UnityEngine.Purchasing
         public string receipt { get; private set; }
 
         /// <summary>
-        /// A product as the store lists it; there is no store listing here, so its title is its id. A receipt is
-        /// only present on a purchased product.
+        /// A product as the store lists it ("id=title|description|price" lines); one not listed has its id as its
+        /// title. A receipt is only present on a purchased product.
         /// </summary>
         public Product(string id, string receipt = null)
         {
             definition = new ProductDefinition(id);
-            metadata = new ProductMetadata(id, string.Empty, string.Empty);
+            string path = Path.Combine(Path.GetDirectoryName(typeof(Product).Assembly.Location), "UnityPurchasing", "StoreListing.txt");
+            string line = Array.Find(File.ReadAllLines(path), l => l.StartsWith(id + "="));
+            string[] listing = line == null ? new[] { id, string.Empty, string.Empty } : line.Substring(id.Length + 1).Split('|');
+            metadata = new ProductMetadata(listing[0], listing[1], listing[2]);
             availableToPurchase = true;
             this.receipt = receipt;
         }
