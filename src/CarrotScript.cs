@@ -16,11 +16,10 @@ public class CarrotScript : MonoBehaviour {
 	// Update is called once per frame
 	private void Update() {
 		if(gameObject != null) {
-			// Pausing also reaches the else branch, so a pause destroys the carrot instead of
-			// freezing it.
+			// A pause freezes the carrot; only one that has left the screen is destroyed.
 			if(gameObject.transform.localPosition.x >= -200 && !LevelHandler.IsGamePaused) {
 				gameObject.transform.localPosition = new Vector3(gameObject.transform.localPosition.x-Time.deltaTime*carrotfactor, gameObject.transform.localPosition.y, gameObject.transform.localPosition.z);
-			} else {
+			} else if(!LevelHandler.IsGamePaused) {
 				Destroy(gameObject);
 			}
 		}

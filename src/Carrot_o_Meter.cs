@@ -121,10 +121,8 @@ public class Carrot_o_Meter : MonoBehaviour
         RedFlash.SetActive(false);
         SpawnerParent.bgspawnfrequency *= 1.5f;
         SpawnerParent.platformspawnfrequency *= 1.5f;
-        // Set before LevelMover.factor is restored, so the background keeps the boosted speed
-        // after the dash.
-        BgMover.factor = (LevelMover.factor) * 1.42f;
         LevelMover.factor = levelinitfactor;
+        BgMover.factor = (LevelMover.factor) * 1.42f;
         ScriptCollection.ReleasePowerup();
         ScriptCollection.SetPowerup(PowerUp.CurrentPowerupType.None);
         MyEnemy.shouldcalltak = true;

@@ -99,16 +99,16 @@ public class DailyRewardPanel : MonoBehaviour
         // after a claim.
         DailyRewardManager.Instance.AwardCarrots();
 
-        // DateTime.Today is midnight, so these parts are all zero and the offset below is always
-        // 0; the first reminder then fires one full day length from now.
-        long h = DateTime.Today.Hour * 60 * 60;
-        long m = DateTime.Today.Minute * 60;
-        long s = DateTime.Today.Second;
-        long ms = DateTime.Today.Millisecond / 1000;
+        // Reward days are counted in UTC, so the offset is the time since the current reward day
+        // began and the first reminder fires at the next one.
+        long h = DateTime.UtcNow.Hour * 60 * 60;
+        long m = DateTime.UtcNow.Minute * 60;
+        long s = DateTime.UtcNow.Second;
+        long ms = DateTime.UtcNow.Millisecond / 1000;
         long timeSpan = h + m + s + ms;
         long currOffsetTime = timeSpan % DailyRewardManager.Instance.DayLengthInSecs;
-        // Seconds until the next reward day, e.g. with a day length of 86400 and offset 0 this is
-        // 86400.
+        // Seconds until the next reward day, e.g. with a day length of 86400 at 06:00 UTC this is
+        // 64800.
         long triggerTimeNextDay = DailyRewardManager.Instance.DayLengthInSecs - currOffsetTime;
         PushNotificationManager.Instance.SetNotification(PushNotificationManager.e_LPTYPE.DAILY_REWARD, triggerTimeNextDay, "DAILY REWARD READY!!!", "Your Daily Reward is ready. Claim it now and Play!");
         // The expiry reminder fires 72000 seconds (20 hours) after the daily reward reminder.

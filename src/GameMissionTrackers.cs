@@ -338,6 +338,7 @@ public class UpgradePowerupsTracker : MissionTracker {
 			if (OnMissionComplete != null) {
 				OnMissionComplete(mData);
 			}
+			return;
 		}
 		if (powerUpType == mData.powerupType || (int)mData.powerupType == 0) {
 			if (mData.upgradeTimes > upgradeTimes) {

@@ -140,17 +140,17 @@ public class LevelHandler : MonoBehaviour
             LevelMover.factor+=1;
         }
 
-        else if (DistanceCovered > 300 && DistanceCovered < 1000)
+        else if (DistanceCovered >= 300 && DistanceCovered < 1000)
         {
             LevelMover.factor += .3f;
         }
 
-        else if (DistanceCovered > 1000 && DistanceCovered < 2000)
+        else if (DistanceCovered >= 1000 && DistanceCovered < 2000)
         {
             LevelMover.factor += .2f;
         }
 
-        else if (DistanceCovered > 2000)
+        else if (DistanceCovered >= 2000)
         {
             LevelMover.factor+=.1f;
         }

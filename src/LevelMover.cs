@@ -17,7 +17,7 @@ public class LevelMover : MonoBehaviour
         {
             if (gameObject.transform.localPosition.x >= -200f && LevelHandler.IsGamePaused == false)
                 gameObject.transform.localPosition = new Vector3(gameObject.transform.localPosition.x - Time.deltaTime*factor, gameObject.transform.localPosition.y, gameObject.transform.localPosition.z);
-            else
+            else if (LevelHandler.IsGamePaused == false)
                 Destroy(gameObject);
         }
     }

@@ -74,7 +74,7 @@ public class ManageSound : MonoBehaviour
 		{
 			// When no background music is set, one is looked up by object name; if that lookup
 			// finds nothing, the music setting is neither applied nor saved.
-			MoreMountains.Tools.PersistentSingleton<SoundManager>.Instance._backgroundMusic = GameObject.Find("BgMusicUniformMotionVictory").GetComponent<AudioSource>();
+			MoreMountains.Tools.PersistentSingleton<SoundManager>.Instance._backgroundMusic = GameObject.Find("BgMusicUniformMotionVictory")?.GetComponent<AudioSource>();
 		}
 		if (MoreMountains.Tools.PersistentSingleton<SoundManager>.Instance._backgroundMusic != null)
 		{

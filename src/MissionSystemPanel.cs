@@ -197,6 +197,8 @@ public class MissionSystemPanel : MonoBehaviour
     {
         // Back key and exit button are blocked for the whole animation and restored at the end.
         BackButton.CanBackKeyWork = false;
+        Coroutine raysFadeOut;
+        Coroutine raysShrink;
         {
             // The finished set is one before CurrMissionSetIdx, which has already advanced.
             SetMissionSets(GameMissionManager.Instance.CurrMissionSetIdx - 1);
@@ -239,16 +241,18 @@ public class MissionSystemPanel : MonoBehaviour
             yield return new WaitForSecondsRealtime(1.0f);
 
             int totalAnimatedCarrotsToSpawn = 10;
-            // Integer split into 10 parts, e.g. 105 carrots gives 10 per carrot and 5 are never
-            // animated; a reward below 10 gives 0 and the step time below divides by zero.
+            // Integer split into 10 parts, e.g. 105 carrots gives 10 per carrot and the last one
+            // carries the 5 left over.
             int unitValForEachAnimatedCarrot = rewardedCarrots / totalAnimatedCarrotsToSpawn;
             int displayRewards = rewardedCarrots;
 
-            StartCoroutine(ChangeOpacity(raysGlow.GetComponent<Image>(), 0.0f, totalAnimatedCarrotsToSpawn, Time.unscaledDeltaTime));
-            StartCoroutine(ScaleObj(raysGlow, Vector3.zero, totalAnimatedCarrotsToSpawn, Time.unscaledDeltaTime));
+            raysFadeOut = StartCoroutine(ChangeOpacity(raysGlow.GetComponent<Image>(), 0.0f, totalAnimatedCarrotsToSpawn, Time.unscaledDeltaTime));
+            raysShrink = StartCoroutine(ScaleObj(raysGlow, Vector3.zero, totalAnimatedCarrotsToSpawn, Time.unscaledDeltaTime));
 
             for (int idx = 0; idx < totalAnimatedCarrotsToSpawn; idx++)
             {
+                if (idx == totalAnimatedCarrotsToSpawn - 1)
+                    unitValForEachAnimatedCarrot += rewardedCarrots % totalAnimatedCarrotsToSpawn;
                 GameObject carrotObj = Instantiate(animatedCarrot, transform);
                 carrotObj.SetActive(true);
 
@@ -294,6 +298,9 @@ public class MissionSystemPanel : MonoBehaviour
         // Rebuilds the grid and details for the set now in play, as ShowMissions does.
         SetMissionSets(index);
         SetActiveMissionsetDetails(index);
+        // The ten-second fade-out may still run; it would fight the fade-in forever.
+        StopCoroutine(raysFadeOut);
+        StopCoroutine(raysShrink);
         StartCoroutine(ChangeOpacity(raysGlow.GetComponent<Image>(), 1.0f, 0.5f, Time.unscaledDeltaTime));
         StartCoroutine(ScaleObj(raysGlow, Vector3.one * 1.5f, 0.5f, Time.unscaledDeltaTime));
 

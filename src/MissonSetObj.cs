@@ -27,6 +27,7 @@ public class MissonSetObj : MonoBehaviour
     public Text missionSet;
 
     int index;
+    MissonSetObjStates state;
     #endregion
 
     #region Public methods
@@ -55,13 +56,14 @@ public class MissonSetObj : MonoBehaviour
         else
         {
             toggleBtn.transition = Selectable.Transition.SpriteSwap;
-            toggleBtnTarget.sprite = completed;
+            toggleBtnTarget.sprite = state == MissonSetObjStates.COMPLETED ? completed : toggleOff;
         }
     }
 
     public void SetState(MissonSetObjStates state)
     {
         // Resets every visual to the default before applying the state, since items may be reused.
+        this.state = state;
         missionSet.gameObject.SetActive(true);
         lockedMissionSet.gameObject.SetActive(false);
         toggleBtnTarget.sprite = toggleOff;

@@ -28,8 +28,10 @@ public class MyEnemy : MonoBehaviour
 				}
 			}
 		}
-		// This branch runs for any collider, not only the player. Other obstacles hurt only while
-		// shouldcalltak is set. Beartraps kill unless the player is Invulnerable.
+		// Only the player is hurt. Other obstacles hurt only while shouldcalltak is set. Beartraps
+		// kill unless the player is Invulnerable.
+		if (!collision.tag.Contains("Player"))
+			return;
 		if (this.gameObject.tag != "Beartrap")
 		{
 			if (shouldcalltak)

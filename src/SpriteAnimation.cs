@@ -23,7 +23,7 @@ public class SpriteAnimation : MonoBehaviour
 	void OnDisable()
 	{
 		playing = false;
-		StopCoroutine(Animate());
+		StopAllCoroutines();
 	}
 
 	public IEnumerator Animate()

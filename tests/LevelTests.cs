@@ -74,6 +74,9 @@ public class LevelTests
         {
             game.Command("wait 1");
         }
+        // Another obstacle running into the log hurts no one; the player does.
+        GameObject log = PlayerLoop.AllObjects().First(go => go.name == "WoodenLog(Clone)");
+        log.SendMessage("OnTriggerEnter2D", log.transform.GetChild(0).GetComponent<Collider2D>());
         game.Command("hit WoodenLog", "wait 2");
         Assert.Equal(1, Count(game.Output.ToString(), "Hit"));
         Assert.True(GameObject.Find("tik").GetComponent<Animator>().GetBool("Hurt"));
@@ -122,6 +125,7 @@ public class LevelTests
         Assert.InRange(meter.fillAmount, 0.4f, 0.6f);
         game.Command("wait 5.5");
         Assert.Equal(7f, LevelMover.factor);
+        Assert.Equal(7f * 1.42f, BgMover.factor, 3);
         Assert.Equal(4.15f, SpawnerParent.bgspawnfrequency, 3);
         Assert.Equal(1f, SpawnerParent.platformspawnfrequency, 3);
         Assert.Null(GameObject.Find("Dash"));

@@ -143,6 +143,9 @@ public class RewardTests
         Assert.Equal(carrots + 50, PlayerPrefs.GetInt("Carrots"));
         Assert.Contains("ActiveSet: SET 1\nSetReward: 50", Show(g, "wait 0.5"));
         string end = Show(g, "wait 8");
+        // The animation is over: none of the panel's coroutines (the rays' fades among them) still runs.
+        IEnumerable<object> running = ((System.Collections.IEnumerable)typeof(PlayerLoop).GetField("coroutines", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Cast<object>();
+        Assert.DoesNotContain(running, c => c.GetType().GetField("owner", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(c) is MissionSystemPanel);
         Assert.Contains("[SetToggle] off\nSetName: SET 1\n[SetToggle] on\nSetName: SET 2", end);
         Assert.Contains("Description: Collect ANY power-up 2 times<color=#FFED00FF> 2 Left</color>", end);
         Assert.Contains("\nCarrots: " + (carrots + 50), end);

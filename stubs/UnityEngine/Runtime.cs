@@ -559,7 +559,3 @@ namespace UnityEngine.SceneManagement
         }
     }
 }
-
-namespace UnityEditor
-{
-}

@@ -60,7 +60,8 @@ namespace MoreMountains.CorgiEngine
             // The fade and the load share _delayAfterClick, so the scene changes as the fade
             // finishes.
             GUIManager.Instance.FaderOn(true,_delayAfterClick);
-			// Every press starts its own LoadFirstLevel coroutine.
+			// A press replaces a pending load, so the level is loaded once.
+			StopAllCoroutines ();
 			StartCoroutine (LoadFirstLevel ());
 		}
 		
