@@ -232,68 +232,52 @@ public class GameMissionManager
             switch ((eMissionType)missionType)
             {
               case eMissionType.eMission_CollectPowerup:
-                CollectPowerup collectPowerup = JsonUtility.FromJson<CollectPowerup>(missionDataStrArr[k]);
-                tierSetData.tierSet[i].missionSet[j].missions.Add((GameMissionData)collectPowerup);
+                tierSetData.tierSet[i].missionSet[j].missions.Add(JsonUtility.FromJson<CollectPowerup>(missionDataStrArr[k]));
                 break;
               case eMissionType.eMission_CollectCarrots:
-                CollectCarrots collectCarrots = JsonUtility.FromJson<CollectCarrots>(missionDataStrArr[k]);
-                tierSetData.tierSet[i].missionSet[j].missions.Add((GameMissionData)collectCarrots);
+                tierSetData.tierSet[i].missionSet[j].missions.Add(JsonUtility.FromJson<CollectCarrots>(missionDataStrArr[k]));
                 break;
               case eMissionType.eMission_CollectCarrotsWhilePowerup:
-                CollectCarrotsWhilePowerup collectCarrotsWhilePowerup = JsonUtility.FromJson<CollectCarrotsWhilePowerup>(missionDataStrArr[k]);
-                tierSetData.tierSet[i].missionSet[j].missions.Add((GameMissionData)collectCarrotsWhilePowerup);
+                tierSetData.tierSet[i].missionSet[j].missions.Add(JsonUtility.FromJson<CollectCarrotsWhilePowerup>(missionDataStrArr[k]));
                 break;
               case eMissionType.eMission_RunDisatnce:
-                RunDisatnce runDisatnce = JsonUtility.FromJson<RunDisatnce>(missionDataStrArr[k]);
-                tierSetData.tierSet[i].missionSet[j].missions.Add((GameMissionData)runDisatnce);
+                tierSetData.tierSet[i].missionSet[j].missions.Add(JsonUtility.FromJson<RunDisatnce>(missionDataStrArr[k]));
                 break;
               case eMissionType.eMission_MaintainDistance:
-                MainTainDistance maintainDistance = JsonUtility.FromJson<MainTainDistance>(missionDataStrArr[k]);
-                tierSetData.tierSet[i].missionSet[j].missions.Add((GameMissionData)maintainDistance);
+                tierSetData.tierSet[i].missionSet[j].missions.Add(JsonUtility.FromJson<MainTainDistance>(missionDataStrArr[k]));
                 break;
               case eMissionType.eMission_CrossDistance:
-                CrossDistance crossDistance = JsonUtility.FromJson<CrossDistance>(missionDataStrArr[k]);
-                tierSetData.tierSet[i].missionSet[j].missions.Add((GameMissionData)crossDistance);
+                tierSetData.tierSet[i].missionSet[j].missions.Add(JsonUtility.FromJson<CrossDistance>(missionDataStrArr[k]));
                 break;
               case eMissionType.eMission_UpgradePowerups:
-                UpgradePowerups upgradePowerups = JsonUtility.FromJson<UpgradePowerups>(missionDataStrArr[k]);
-                tierSetData.tierSet[i].missionSet[j].missions.Add((GameMissionData)upgradePowerups);
+                tierSetData.tierSet[i].missionSet[j].missions.Add(JsonUtility.FromJson<UpgradePowerups>(missionDataStrArr[k]));
                 break;
               case eMissionType.eMission_PowerupDistance:
-                PowerupDistance powerupDistance = JsonUtility.FromJson<PowerupDistance>(missionDataStrArr[k]);
-                tierSetData.tierSet[i].missionSet[j].missions.Add((GameMissionData)powerupDistance);
+                tierSetData.tierSet[i].missionSet[j].missions.Add(JsonUtility.FromJson<PowerupDistance>(missionDataStrArr[k]));
                 break;
               case eMissionType.eMission_UsePowerup:
-                UsePowerupTimes usePowerupTimes = JsonUtility.FromJson<UsePowerupTimes>(missionDataStrArr[k]);
-                tierSetData.tierSet[i].missionSet[j].missions.Add((GameMissionData)usePowerupTimes);
+                tierSetData.tierSet[i].missionSet[j].missions.Add(JsonUtility.FromJson<UsePowerupTimes>(missionDataStrArr[k]));
                 break;
               case eMissionType.eMission_JumpOverObstacles:
-                JumpOverObstacles jumpOverObstacles = JsonUtility.FromJson<JumpOverObstacles>(missionDataStrArr[k]);
-                tierSetData.tierSet[i].missionSet[j].missions.Add((GameMissionData)jumpOverObstacles);
+                tierSetData.tierSet[i].missionSet[j].missions.Add(JsonUtility.FromJson<JumpOverObstacles>(missionDataStrArr[k]));
                 break;
               case eMissionType.eMission_CollideWithObstacles:
-                CollideWithObstacles collideWithObstacles = JsonUtility.FromJson<CollideWithObstacles>(missionDataStrArr[k]);
-                tierSetData.tierSet[i].missionSet[j].missions.Add((GameMissionData)collideWithObstacles);
+                tierSetData.tierSet[i].missionSet[j].missions.Add(JsonUtility.FromJson<CollideWithObstacles>(missionDataStrArr[k]));
                 break;
               case eMissionType.eMission_UseRevive:
-                UseRevive useRevie = JsonUtility.FromJson<UseRevive>(missionDataStrArr[k]);
-                tierSetData.tierSet[i].missionSet[j].missions.Add((GameMissionData)useRevie);
+                tierSetData.tierSet[i].missionSet[j].missions.Add(JsonUtility.FromJson<UseRevive>(missionDataStrArr[k]));
                 break;
               case eMissionType.eMission_PlayGamesTimes:
-                PlayGamesTimes playGamesTimes = JsonUtility.FromJson<PlayGamesTimes>(missionDataStrArr[k]);
-                tierSetData.tierSet[i].missionSet[j].missions.Add((GameMissionData)playGamesTimes);
+                tierSetData.tierSet[i].missionSet[j].missions.Add(JsonUtility.FromJson<PlayGamesTimes>(missionDataStrArr[k]));
                 break;
               case eMissionType.eMission_GetCaughtTimes:
-                GetCaughtTimes getCaughtTimes = JsonUtility.FromJson<GetCaughtTimes>(missionDataStrArr[k]);
-                tierSetData.tierSet[i].missionSet[j].missions.Add((GameMissionData)getCaughtTimes);
+                tierSetData.tierSet[i].missionSet[j].missions.Add(JsonUtility.FromJson<GetCaughtTimes>(missionDataStrArr[k]));
                 break;
               case eMissionType.eMission_JumpTimes:
-                JumpTimes jumpTimes = JsonUtility.FromJson<JumpTimes>(missionDataStrArr[k]);
-                tierSetData.tierSet[i].missionSet[j].missions.Add((GameMissionData)jumpTimes);
+                tierSetData.tierSet[i].missionSet[j].missions.Add(JsonUtility.FromJson<JumpTimes>(missionDataStrArr[k]));
                 break;
               case eMissionType.eMission_DoubleJumpTimes:
-                DoubleJumpTimes doubleJumpTimes = JsonUtility.FromJson<DoubleJumpTimes>(missionDataStrArr[k]);
-                tierSetData.tierSet[i].missionSet[j].missions.Add((GameMissionData)doubleJumpTimes);
+                tierSetData.tierSet[i].missionSet[j].missions.Add(JsonUtility.FromJson<DoubleJumpTimes>(missionDataStrArr[k]));
                 break;
             }
           }
@@ -342,68 +326,52 @@ public class GameMissionManager
                     switch ((eMissionType)int.Parse(strParse[1]))
                     {
                       case eMissionType.eMission_CollectPowerup:
-                        CollectPowerupTracker collectPowerupTracker = JsonUtility.FromJson<CollectPowerupTracker>(data[i]);
-                        activeMissionsTrackers.Add((MissionTracker)collectPowerupTracker);
+                        activeMissionsTrackers.Add(JsonUtility.FromJson<CollectPowerupTracker>(data[i]));
                         break;
                       case eMissionType.eMission_CollectCarrots:
-                        CollectCarrotsTracker collectCarrotsTracker = JsonUtility.FromJson<CollectCarrotsTracker>(data[i]);
-                        activeMissionsTrackers.Add((MissionTracker)collectCarrotsTracker);
+                        activeMissionsTrackers.Add(JsonUtility.FromJson<CollectCarrotsTracker>(data[i]));
                         break;
                       case eMissionType.eMission_CollectCarrotsWhilePowerup:
-                        CollectCarrotsWhilePowerupTracker collectCarrotsWhilePowerupTracker = JsonUtility.FromJson<CollectCarrotsWhilePowerupTracker>(data[i]);
-                        activeMissionsTrackers.Add((MissionTracker)collectCarrotsWhilePowerupTracker);
+                        activeMissionsTrackers.Add(JsonUtility.FromJson<CollectCarrotsWhilePowerupTracker>(data[i]));
                         break;
                       case eMissionType.eMission_RunDisatnce:
-                        RunDisatnceTracker runDisatnceTracker = JsonUtility.FromJson<RunDisatnceTracker>(data[i]);
-                        activeMissionsTrackers.Add((MissionTracker)runDisatnceTracker);
+                        activeMissionsTrackers.Add(JsonUtility.FromJson<RunDisatnceTracker>(data[i]));
                         break;
                       case eMissionType.eMission_MaintainDistance:
-                        MainTainDistanceTracker maintainDistanceTracker = JsonUtility.FromJson<MainTainDistanceTracker>(data[i]);
-                        activeMissionsTrackers.Add((MissionTracker)maintainDistanceTracker);
+                        activeMissionsTrackers.Add(JsonUtility.FromJson<MainTainDistanceTracker>(data[i]));
                         break;
                       case eMissionType.eMission_CrossDistance:
-                        CrossDistanceTracker crossDistanceTracker = JsonUtility.FromJson<CrossDistanceTracker>(data[i]);
-                        activeMissionsTrackers.Add((MissionTracker)crossDistanceTracker);
+                        activeMissionsTrackers.Add(JsonUtility.FromJson<CrossDistanceTracker>(data[i]));
                         break;
                       case eMissionType.eMission_UpgradePowerups:
-                        UpgradePowerupsTracker upgradePowerupsTracker = JsonUtility.FromJson<UpgradePowerupsTracker>(data[i]);
-                        activeMissionsTrackers.Add((MissionTracker)upgradePowerupsTracker);
+                        activeMissionsTrackers.Add(JsonUtility.FromJson<UpgradePowerupsTracker>(data[i]));
                         break;
                       case eMissionType.eMission_PowerupDistance:
-                        PowerupDistanceTracker powerupDistanceTracker = JsonUtility.FromJson<PowerupDistanceTracker>(data[i]);
-                        activeMissionsTrackers.Add((MissionTracker)powerupDistanceTracker);
+                        activeMissionsTrackers.Add(JsonUtility.FromJson<PowerupDistanceTracker>(data[i]));
                         break;
                       case eMissionType.eMission_UsePowerup:
-                        UsePowerupTimesTracker usePowerupTimesTracker = JsonUtility.FromJson<UsePowerupTimesTracker>(data[i]);
-                        activeMissionsTrackers.Add((MissionTracker)usePowerupTimesTracker);
+                        activeMissionsTrackers.Add(JsonUtility.FromJson<UsePowerupTimesTracker>(data[i]));
                         break;
                       case eMissionType.eMission_JumpOverObstacles:
-                        JumpOverObstaclesTracker jumpOverObstaclesTracker = JsonUtility.FromJson<JumpOverObstaclesTracker>(data[i]);
-                        activeMissionsTrackers.Add((MissionTracker)jumpOverObstaclesTracker);
+                        activeMissionsTrackers.Add(JsonUtility.FromJson<JumpOverObstaclesTracker>(data[i]));
                         break;
                       case eMissionType.eMission_CollideWithObstacles:
-                        CollideWithObstaclesTracker collideWithObstaclesTracker = JsonUtility.FromJson<CollideWithObstaclesTracker>(data[i]);
-                        activeMissionsTrackers.Add((MissionTracker)collideWithObstaclesTracker);
+                        activeMissionsTrackers.Add(JsonUtility.FromJson<CollideWithObstaclesTracker>(data[i]));
                         break;
                       case eMissionType.eMission_UseRevive:
-                        UseReviveTracker useReviveTracker = JsonUtility.FromJson<UseReviveTracker>(data[i]);
-                        activeMissionsTrackers.Add((MissionTracker)useReviveTracker);
+                        activeMissionsTrackers.Add(JsonUtility.FromJson<UseReviveTracker>(data[i]));
                         break;
                       case eMissionType.eMission_PlayGamesTimes:
-                        PlayGamesTimesTracker playGamesTracker = JsonUtility.FromJson<PlayGamesTimesTracker>(data[i]);
-                        activeMissionsTrackers.Add((MissionTracker)playGamesTracker);
+                        activeMissionsTrackers.Add(JsonUtility.FromJson<PlayGamesTimesTracker>(data[i]));
                         break;
                       case eMissionType.eMission_GetCaughtTimes:
-                        GetCaughtTimesTracker getCaughtTimesTracker = JsonUtility.FromJson<GetCaughtTimesTracker>(data[i]);
-                        activeMissionsTrackers.Add((MissionTracker)getCaughtTimesTracker);
+                        activeMissionsTrackers.Add(JsonUtility.FromJson<GetCaughtTimesTracker>(data[i]));
                         break;
                       case eMissionType.eMission_JumpTimes:
-                        JumpTimesTracker jumpTimesTracker = JsonUtility.FromJson<JumpTimesTracker>(data[i]);
-                        activeMissionsTrackers.Add((MissionTracker)jumpTimesTracker);
+                        activeMissionsTrackers.Add(JsonUtility.FromJson<JumpTimesTracker>(data[i]));
                         break;
                       case eMissionType.eMission_DoubleJumpTimes:
-                        DoubleJumpTimesTracker doubleJumpTimesTracker = JsonUtility.FromJson<DoubleJumpTimesTracker>(data[i]);
-                        activeMissionsTrackers.Add((MissionTracker)doubleJumpTimesTracker);
+                        activeMissionsTrackers.Add(JsonUtility.FromJson<DoubleJumpTimesTracker>(data[i]));
                         break;
                     }
                   }
@@ -784,7 +752,6 @@ public class GameMissionManager
       case eMissionType.eMission_MaintainDistance:
       {
         // No formatting is applied for this type, so its template is shown raw.
-        MainTainDistance mTd = (MainTainDistance)missionData;
       }
       break;
       case eMissionType.eMission_CrossDistance:
