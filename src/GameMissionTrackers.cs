@@ -55,9 +55,9 @@ public class CollectPowerupTracker : MissionTracker {
 		if (isOver || !GameMissionManager.IsTutorialCompleted) {
 			return;
 		}
-		// A powerupType whose value is 0 (None) acts as a wildcard, so any powerup counts. The
+		// A powerupType of None acts as a wildcard, so any powerup counts. The
 		// other powerup-filtered trackers use the same rule.
-		if (powerUpType == mData.powerupType || (int)mData.powerupType == 0) {
+		if (powerUpType == mData.powerupType || mData.powerupType == PowerUp.CurrentPowerupType.None) {
 			// Adding stops once the target is reached, but one call can overshoot it: with a
 			// target of 3 and a count of 2, adding 5 leaves 7.
 			if (mData.powerupCount > powerupCount) {
@@ -138,8 +138,8 @@ public class CollectCarrotsWhilePowerupTracker : MissionTracker {
 		if (isOver || !GameMissionManager.IsTutorialCompleted) {
 			return;
 		}
-		// Carrots count only when the reported powerup matches, or when the wildcard 0 is set.
-		if (powerUpType == mData.powerupType || (int)mData.powerupType == 0) {
+		// Carrots count only when the reported powerup matches, or when the wildcard None is set.
+		if (powerUpType == mData.powerupType || mData.powerupType == PowerUp.CurrentPowerupType.None) {
 			if (mData.carrotCount > carrotCount) {
 				carrotCount += count;
 				if (carrotCount >= mData.carrotCount) {
@@ -340,7 +340,7 @@ public class UpgradePowerupsTracker : MissionTracker {
 			}
 			return;
 		}
-		if (powerUpType == mData.powerupType || (int)mData.powerupType == 0) {
+		if (powerUpType == mData.powerupType || mData.powerupType == PowerUp.CurrentPowerupType.None) {
 			if (mData.upgradeTimes > upgradeTimes) {
 				upgradeTimes += count;
 				if (upgradeTimes >= mData.upgradeTimes) {
@@ -388,7 +388,7 @@ public class PowerupDistanceTracker : MissionTracker {
 		}
 
 
-		if (powerUpType == mData.powerupType || (int)mData.powerupType == 0) {
+		if (powerUpType == mData.powerupType || mData.powerupType == PowerUp.CurrentPowerupType.None) {
 			if (mData.useDistance > savedUseDistance) {
 				initDistance = distance;
 			}
@@ -398,7 +398,7 @@ public class PowerupDistanceTracker : MissionTracker {
 		if (isOver || !GameMissionManager.IsTutorialCompleted) {
 			return;
 		}
-		if (powerUpType == mData.powerupType || (int)mData.powerupType == 0) {
+		if (powerUpType == mData.powerupType || mData.powerupType == PowerUp.CurrentPowerupType.None) {
 			// Example: a use starts at 500, and readings of 520 and 560 add 20 then 40, for 60. A
 			// reading equal to the start resets the per-use baseline.
 			long newDistance = distance - initDistance;
@@ -446,7 +446,7 @@ public class UsePowerupTimesTracker : MissionTracker {
 		if (isOver || !GameMissionManager.IsTutorialCompleted) {
 			return;
 		}
-		if (powerUpType == mData.powerupType || (int)mData.powerupType == 0) {
+		if (powerUpType == mData.powerupType || mData.powerupType == PowerUp.CurrentPowerupType.None) {
 			if (mData.times > this.times) {
 				this.times += times;
 				if (this.times >= mData.times) {

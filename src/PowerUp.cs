@@ -28,7 +28,7 @@ public class PowerUp : MonoBehaviour
 		SetPowerup (CurrentPowerupType.None);
 	}
     /// <summary>
-    /// None must stay first (value 0), because the mission trackers treat 0 as any powerup.
+    /// None must stay first (value 0), because the mission config's 0 means any powerup.
     /// </summary>
     public enum CurrentPowerupType
     {
