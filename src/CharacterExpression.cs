@@ -14,18 +14,18 @@ public class CharacterExpression : MonoBehaviour {
 	}
      public void SetExpression()
     {
-        int temp = Carrot_o_Meter.currentcarrots;
+        int currentCarrots = Carrot_o_Meter.currentcarrots;
         // Integer halving: with MaximumValue 7, values 0 to 2 give the first sprite and 3 to 6 the
         // second.
-        if (temp < MaximumValue / 2)
+        if (currentCarrots < MaximumValue / 2)
         {
             CurrentExpression.sprite = Expressions[0];
         }
-       else if (temp >= System.Math.Floor((double)MaximumValue / 2)  && temp < MaximumValue)
+       else if (currentCarrots >= System.Math.Floor((double)MaximumValue / 2)  && currentCarrots < MaximumValue)
         {
             CurrentExpression.sprite = Expressions[1];
         }
-        else if (temp == MaximumValue)
+        else if (currentCarrots == MaximumValue)
         {
             CurrentExpression.sprite = Expressions[2];
         }

@@ -83,8 +83,8 @@ public class DailyRewardManager : MonoBehaviour
                 long currAbsDayCount = (daysPassedInSeconds / rewardConfig.dayLengthInSecs);
                 long firstLoginTimeInSeconds = long.Parse(PlayerPrefs.GetString(FirstLogin));
                 long firstLoginDayCount = (firstLoginTimeInSeconds / rewardConfig.dayLengthInSecs);
-                int currAbsDayCount2 = (int)(currAbsDayCount - firstLoginDayCount);
-                currRewardDayIdx = currAbsDayCount2 % rewardConfig.dailyRewardsList.Count;
+                int daysSinceFirstLogin = (int)(currAbsDayCount - firstLoginDayCount);
+                currRewardDayIdx = daysSinceFirstLogin % rewardConfig.dailyRewardsList.Count;
                 int currDaysDiff = (int)(currAbsDayCount - lastClaimDayCount);
                 if (currDaysDiff == 1)
                 {

@@ -66,10 +66,10 @@ public class LevelHandler : MonoBehaviour
                         }
             }
 			
-			float k = DistanceCovered;
+			float previousDistance = DistanceCovered;
 			DistanceCovered += LevelMover.factor/5;
 
-            StartCoroutine(SetDistanceMeterAccording(k, DistanceCovered));
+            StartCoroutine(SetDistanceMeterAccording(previousDistance, DistanceCovered));
 
 			lowerText.text= MoreMountains.Tools.PersistentSingleton<GameManager>.Instance.Points.ToString();
             SetFactor();

@@ -59,17 +59,17 @@ public class MissionSystemPanel : MonoBehaviour
     private void AdjustScroll(int missionSetIdx)
     {
         // Page count rounded up, e.g. 10 sets with 4 per page gives 3 pages.
-        int isometricHeight = missionSetCount / maxMissionSetItemsInUISet;
+        int pageCount = missionSetCount / maxMissionSetItemsInUISet;
         if(missionSetCount % maxMissionSetItemsInUISet > 0)
-            isometricHeight++;
+            pageCount++;
         
-        for(int isocSetCount = 0; isocSetCount < isometricHeight; isocSetCount++)
+        for(int pageIdx = 0; pageIdx < pageCount; pageIdx++)
         {
             // Scrolls to the page holding the set, e.g. set index 5 is on page 1, moving the grid
             // by 4 cell heights.
-            if(maxMissionSetItemsInUISet * (isocSetCount + 1) > missionSetIdx)
+            if(maxMissionSetItemsInUISet * (pageIdx + 1) > missionSetIdx)
             {
-                StartCoroutine(TranslateObj(missionSetGrid.gameObject, new Vector3(0.0f, missionSetGrid.cellSize.y * (maxMissionSetItemsInUISet * isocSetCount), 0.0f), 0.5f, Time.unscaledDeltaTime, false));
+                StartCoroutine(TranslateObj(missionSetGrid.gameObject, new Vector3(0.0f, missionSetGrid.cellSize.y * (maxMissionSetItemsInUISet * pageIdx), 0.0f), 0.5f, Time.unscaledDeltaTime, false));
                 break;
             }
         }
@@ -275,17 +275,17 @@ public class MissionSystemPanel : MonoBehaviour
         AdjustScroll(GameMissionManager.Instance.CurrMissionSetIdx);
         yield return new WaitForSecondsRealtime(0.5f);
 
-        int idx1 = 0;
+        int setIdx = 0;
         foreach (Transform child in missionSetGrid.transform)
         {
             // Only the item at the new set index swaps its locked icon for a fading unlocked one.
-            if (idx1 == GameMissionManager.Instance.CurrMissionSetIdx)
+            if (setIdx == GameMissionManager.Instance.CurrMissionSetIdx)
             {
                 child.GetComponent<MissonSetObj>().lockedIcon.gameObject.SetActive(false);
                 child.GetComponent<MissonSetObj>().unlockedIcon.gameObject.SetActive(true);
                 StartCoroutine(ChangeOpacity(child.GetComponent<MissonSetObj>().unlockedIcon.gameObject.GetComponent<Image>(), 0.0f, 1.2f, Time.unscaledDeltaTime));
             }
-            ++idx1;
+            ++setIdx;
         }
 
         yield return new WaitForSecondsRealtime(1.2f);

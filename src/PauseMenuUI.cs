@@ -71,11 +71,11 @@ public class PauseMenuUI : MonoBehaviour
     /// </summary>
     void SetActiveMissionsetDetails(int setIdx)
     {
-        var l = GameMissionManager.Instance.TierSetData
+        var tierSetList = GameMissionManager.Instance.TierSetData
                 .tierSet[GameMissionManager.Instance.CurrTierIdx]
                     .missionSet;
 
-        if (l != null && l.Count > setIdx && l[setIdx] != null)
+        if (tierSetList != null && tierSetList.Count > setIdx && tierSetList[setIdx] != null)
         {
             // Old rows are removed first so reopening the menu never duplicates rows; Destroy
             // takes effect at the end of the frame.
@@ -84,34 +84,34 @@ public class PauseMenuUI : MonoBehaviour
                 Destroy(child.gameObject);
             }
 
-            for (int i = 0; i < l[setIdx].missions.Count; i++)
+            for (int i = 0; i < tierSetList[setIdx].missions.Count; i++)
             {
-                var m = Instantiate(
+                var missionObj = Instantiate(
                     missionDetailsTemplate,
                     missionDetailsGrid.transform
                 );
             
                 // Every mission in an earlier set counts as over; otherwise tracker i is read, so
                 // the tracker list must have at least as many entries as the set has missions.
-                bool m_over = (setIdx < GameMissionManager.Instance.CurrMissionSetIdx) ||
+                bool isOver = (setIdx < GameMissionManager.Instance.CurrMissionSetIdx) ||
                                 GameMissionManager.Instance.ActiveMissionsTrackers[i].IsOver;
 
-                string m_desc = GameMissionManager.Instance.GetMissionDescription(l[setIdx].missions[i]);
-                if (!m_over)
+                string completeDes = GameMissionManager.Instance.GetMissionDescription(tierSetList[setIdx].missions[i]);
+                if (!isOver)
                 {
-                    string trckr_desc =
+                    string leftDes =
                         GameMissionManager.Instance.GetTrackerLeftDescription(
                             GameMissionManager.Instance.ActiveMissionsTrackers[i]
                         );
                     // Unfinished missions get the remaining-progress text appended in yellow rich
                     // text.
-                    m_desc += "<color=#FFED00FF> " +
-                                trckr_desc +
+                    completeDes += "<color=#FFED00FF> " +
+                                leftDes +
                                 "</color>";
                 }
-                m.Init(
-                    m_desc
-                    , m_over
+                missionObj.Init(
+                    completeDes
+                    , isOver
                 );
             }
         }

@@ -24,8 +24,8 @@ public class UnPauseReady : MonoBehaviour
         // less it resumes at once.
         for (int i = countDownFrom; i > 0; i--)
         {
-            var _r = counterLabel.gameObject.GetComponent<RectTransform>();
-            _r.localScale = Vector3.zero;
+            var rectTransform = counterLabel.gameObject.GetComponent<RectTransform>();
+            rectTransform.localScale = Vector3.zero;
             counterLabel.text = i.ToString();
 
             // Step size is fixed from the frame delta at start, so pop-in speed varies with frame
@@ -93,13 +93,13 @@ public class UnPauseReady : MonoBehaviour
     private IEnumerator ScaleObj(GameObject obj, Vector3 targetScale, float time, float deltaTime)
     {
         float lerpTime = 0f;
-        var _r = obj.GetComponent<RectTransform>();
+        var rectTransform = obj.GetComponent<RectTransform>();
         // Lerp reaches the target only once lerpTime ÷ time gets to 1, so the loop takes about
         // time ÷ deltaTime frames.
-        while (Vector3.Distance(_r.localScale, targetScale) != 0)
+        while (Vector3.Distance(rectTransform.localScale, targetScale) != 0)
         {
-            _r.localScale = Vector3.Lerp(
-                _r.localScale,
+            rectTransform.localScale = Vector3.Lerp(
+                rectTransform.localScale,
                 targetScale,
                 lerpTime / time);
             

@@ -28,19 +28,19 @@ namespace MoreMountains.CorgiEngine
             // run.
             if (this.gameObject != null)
                 Destroy(this.gameObject);
-            List<CollectCarrotsTracker> missionTracker = GameMissionManager.Instance.GetActiveMissionTrackersByType<CollectCarrotsTracker>();
+            List<CollectCarrotsTracker> collectCarrotsTrackers = GameMissionManager.Instance.GetActiveMissionTrackersByType<CollectCarrotsTracker>();
             // A null or empty list means no active mission of that type.
-            if(missionTracker != null && missionTracker.Count > 0)
+            if(collectCarrotsTrackers != null && collectCarrotsTrackers.Count > 0)
             {
-                foreach (var item in missionTracker)
+                foreach (var item in collectCarrotsTrackers)
                 {
                     item.UpdateTracker(PointsToAdd);
                 }
             }
-            List<CollectCarrotsWhilePowerupTracker> missionTracker2 = GameMissionManager.Instance.GetActiveMissionTrackersByType<CollectCarrotsWhilePowerupTracker>();
-            if (missionTracker2 != null && missionTracker2.Count > 0)
+            List<CollectCarrotsWhilePowerupTracker> carrotsWhilePowerupTrackers = GameMissionManager.Instance.GetActiveMissionTrackersByType<CollectCarrotsWhilePowerupTracker>();
+            if (carrotsWhilePowerupTrackers != null && carrotsWhilePowerupTrackers.Count > 0)
             {
-                foreach (var item in missionTracker2)
+                foreach (var item in carrotsWhilePowerupTrackers)
                 {
                     // The current power-up is passed so the tracker can tell whether the coin was
                     // taken under one.
