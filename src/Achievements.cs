@@ -96,13 +96,10 @@ public class Achievements : MonoBehaviour {
         Debug.LogError("All powerups upgraded");
     }
 
-    /// <summary>
-    /// Unlocks at 50 throws, whatever the name says.
-    /// </summary>
-    public static void UpdateThrowCarrots20Times()
+    public static void UpdateThrowCarrots50Times()
     {
         ThrowCarrotNumber++;
-        CheckThrowCarrots20Times();
+        CheckThrowCarrots50Times();
     }
 
     public static void ResetDistanceinOneRun()
@@ -229,7 +226,7 @@ public class Achievements : MonoBehaviour {
         
     }
 
-    public static void CheckThrowCarrots20Times()
+    public static void CheckThrowCarrots50Times()
     {
         if (ThrowCarrotNumber == 50)
         {

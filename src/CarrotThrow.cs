@@ -36,7 +36,7 @@ public class CarrotThrow : MonoBehaviour
         ScriptCollectionReference.GetComponent<PowerUp>().SetPowerup(PowerUp.CurrentPowerupType.None);
         PersistentSingleton<SoundManager>.Instance.PlaySound(ThrowSound, transform.position);
         RedFlash.SetActive(false);
-        Achievements.UpdateThrowCarrots20Times();
+        Achievements.UpdateThrowCarrots50Times();
         var trackers = GameMissionManager.Instance.GetActiveMissionTrackersByType<UsePowerupTimesTracker>();
         if (null != trackers && trackers.Count > 0)
         {

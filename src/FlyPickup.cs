@@ -33,10 +33,10 @@ public class FlyPickup : MonoBehaviour
         _powerup.SetPowerup(powerup);
 
 
-        var jetpackPowerUpTrackers = GameMissionManager.Instance.GetActiveMissionTrackersByType<CollectPowerupTracker>();
-        if (jetpackPowerUpTrackers != null && jetpackPowerUpTrackers.Count > 0)
+        var collectPowerupTrackers = GameMissionManager.Instance.GetActiveMissionTrackersByType<CollectPowerupTracker>();
+        if (collectPowerupTrackers != null && collectPowerupTrackers.Count > 0)
         {
-            foreach (var tracker in jetpackPowerUpTrackers)
+            foreach (var tracker in collectPowerupTrackers)
             {
                 tracker.UpdateTracker(1, powerup);
             }
