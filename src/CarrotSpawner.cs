@@ -43,7 +43,7 @@ public class CarrotSpawner : MonoBehaviour
     void CarrotSpawnerfuntion()
     {
         // Index is 0..Length-1, and an empty carrotCollection throws.
-        int carrotindex = (int)Random.Range(0, carrotCollection.Length);
+        int carrotindex = Random.Range(0, carrotCollection.Length);
         GameObject newobj = Instantiate(carrotCollection[carrotindex], gameObject.transform.localPosition, Quaternion.identity,parent.transform);
         newobj.transform.localPosition = new Vector3(gameObject.transform.localPosition.x, -21f, 0);
         newobj.AddComponent<LevelMover>();

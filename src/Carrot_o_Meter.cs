@@ -82,8 +82,7 @@ public class Carrot_o_Meter : MonoBehaviour
         // Dividing the spawn intervals by 1.5 matches the 1.5x speed; SetOff multiplies them back.
         SetValues(1.5f, 1.5f);
         MyEnemy.shouldcalltak = false;
-        float temp = levelinitfactor * 1.5f;
-        LevelMover.factor = temp;
+        LevelMover.factor = levelinitfactor * 1.5f;
         // Background moves 1.42x the level speed: at level factor 4 boosted to 6, the background
         // runs at 8.52.
         BgMover.factor = (LevelMover.factor) * 1.42f;

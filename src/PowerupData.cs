@@ -20,7 +20,6 @@ public class PowerUpAttributes
         // and level 3 gives levelCost[3].cost.
         if (GetMaxLevel() != GetLevel())
         {
-            int index = GetLevel() + 1;
             return levelCost[GetLevel() + 1].cost;
         }
         return levelCost[GetLevel()].cost;

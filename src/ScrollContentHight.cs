@@ -13,8 +13,6 @@ public class ScrollContentHight : MonoBehaviour {
 	
 	void SetHeight () 
 	{
-		Vector2 contentDelta = textRect.sizeDelta;
-
 		// Text taller than 375 stretches the content down by the excess. For example, 500 gives
 		// offsetMin.y = -125.
 		float resolutionHight = textRect.rect.height - 375;
